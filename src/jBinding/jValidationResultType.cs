@@ -1,0 +1,11 @@
+namespace solbeBex.Client.Presentation.jBinding
+{
+	/// <summary>
+	/// Severity of a validation result.
+	/// </summary>
+	public enum jValidationResultType
+	{
+		Error,
+		Warning
+	}
+}
