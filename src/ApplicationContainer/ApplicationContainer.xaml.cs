@@ -153,11 +153,12 @@ namespace solbeBex.Client.Presentation.ApplicationContainer {
 
             {
                 // Stack has no Remove, so the stack is copied to a list and rebuilt. ToArray
-                // yields top first and the Stack constructor pushes in order, so the rebuilt stack
-                // comes out reversed.
+                // yields top first and the Stack constructor pushes in order, so the list is
+                // pushed bottom first to keep the order of the dialogs left.
                 var tmp = _dialogQueue.ToArray().ToList();
                 PopDialog(parent);
                 tmp.Remove(parent);
+                tmp.Reverse();
                 _dialogQueue = new Stack<DialogControl>(tmp);
             }
         }
@@ -191,14 +192,6 @@ namespace solbeBex.Client.Presentation.ApplicationContainer {
                 _dialogQueue.Push(Dialog);
             }
             BindDialog(dialogControl);
-            // DoWorkByDialog dialogs are shown with zero opacity. Opacity is a 0 to 1 value, so
-            // 100 simply means fully opaque.
-            if (dialogControl is BaseControl.Advanced.DoWorkByDialog) {
-                dialogContainer.Opacity = 0;
-            }
-            else {
-                dialogContainer.Opacity = 100;
-            }
             if (UseAnimation) {
                 dialogFadeIn.Begin();
             }
@@ -257,7 +250,7 @@ namespace solbeBex.Client.Presentation.ApplicationContainer {
         }
 
         private void PopDialog(DialogControl dialog) {
-            var activeElement = dialog.FindAncestor<ContentPresenter>();
+            var activeElement = dialog.FindAncestor<Frame>();
             dialogGrid.Children.Remove(activeElement);
         }
 
@@ -299,6 +292,15 @@ namespace solbeBex.Client.Presentation.ApplicationContainer {
         private void BindDialog(DialogControl dialogControl) {
             okCancel.Width = dialogControl.Width;
             PushDialog(dialogControl);
+
+            // DoWorkByDialog dialogs are shown with zero opacity, for a new dialog and for one
+            // popped back alike. Opacity is a 0 to 1 value, so 100 simply means fully opaque.
+            if (dialogControl is BaseControl.Advanced.DoWorkByDialog) {
+                dialogContainer.Opacity = 0;
+            }
+            else {
+                dialogContainer.Opacity = 100;
+            }
 
             if (dialogControl.AutoSize) {
                 dlgPlusHeader.HorizontalAlignment = HorizontalAlignment.Center;

@@ -13,7 +13,7 @@ namespace solbeBex.Client.Presentation.BaseControl
     /// <summary>
     /// Базовый класс отображаемы элементов пользовательского интерфейса
     /// </summary>
-    public abstract class BaseControl : Page
+    public abstract class BaseControl : UserControl
     {
         protected BaseControl()
         {

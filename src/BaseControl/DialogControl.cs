@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Windows;
 using solbeBex.Client.Presentation.ApplicationContainer;
 using solbeBex.Client.Presentation.Common;
-using solbeBex.Client.Presentation.CommonAbstractions;
 using solbeBex.Client.Presentation.BaseControl.Validation;
 
 namespace solbeBex.Client.Presentation.BaseControl

@@ -59,9 +59,15 @@ namespace solbeBex.Client.Presentation.Common
             return visualAncestorsAndSelf.ToArray();
         }
 
+        /// <summary>
+        /// Loads the whole stream before it returns, so the caller may close the stream.
+        /// </summary>
         public static void SetSource(this BitmapImage image, Stream stream)
         {
+            image.BeginInit();
+            image.CacheOption = BitmapCacheOption.OnLoad;
             image.StreamSource = stream;
+            image.EndInit();
         }
 
         /// <summary>

@@ -103,7 +103,7 @@ namespace solbeBex.Client.Presentation.Util
 
             // Shown before the caller's callback runs, so the user sees the error first.
             if (exceptionFinal != null)
-                new ErrorBox(exceptionFinal.Message).ShowDialog(null, _baseControl);
+                new ErrorBox(exceptionFinal.Message).ShowDialog(_baseControl);
             // ReSharper restore DoNotCallOverridableMethodsInConstructor
 
             if (callerParams.RunWorkerCompletedEventHandler != null)

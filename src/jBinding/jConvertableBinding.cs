@@ -139,7 +139,7 @@ namespace solbeBex.Client.Presentation.jBinding
 
                 // In currency mode a value is written back on focus change rather than on every
                 // keystroke.
-                if (value == jConvertMode.Currency && Mode == jBindingTriggerMode.Immediately)
+                if (value == jConvertMode.Currency && Mode == jBindingTriggerMode.OnKeyUpAndLostFocus)
                 {
                     this.Mode = jBindingTriggerMode.OnFocusChanged;
                 }

@@ -37,5 +37,12 @@ namespace solbeBex.Client.Presentation.jBinding.BaseConverters {
             }
             return val;
         }
+
+        /// <summary>
+        /// Display only; two-way binding throws.
+        /// </summary>
+        public override object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture) {
+            throw new NotImplementedException();
+        }
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Data;
 
 namespace solbeBex.Client.Presentation.jBinding.BaseConverters
 {
@@ -7,14 +6,14 @@ namespace solbeBex.Client.Presentation.jBinding.BaseConverters
 	/// Common base so converters can be chained; subclasses must implement both directions, even if
 	/// only by throwing.
 	/// </summary>
-	public abstract class jChainConverter : IValueConverter
+	public abstract class jChainConverter : solbeBex.Client.Presentation.jBinding.jChainConverter
 	{
 		#region IValueConverter Members
 
-		public abstract object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture);
+		public abstract override object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture);
 		
 
-		public abstract object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture);
+		public abstract override object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture);
 		
 
 		#endregion

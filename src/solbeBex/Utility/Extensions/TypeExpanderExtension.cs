@@ -175,9 +175,9 @@ namespace solbeBex.Utility.Extensions
 
 				var typeConverter = (TypeConverter)ci.Invoke(new object[] { });
 
-				// The check passes toType, not the source type. When it fails, conversion
-				// continues with the later rules.
-				if (typeConverter.CanConvertFrom(toType))
+				// The converter is asked about the value's type. When it can't convert from it,
+				// conversion continues with the later rules.
+				if (typeConverter.CanConvertFrom(obj.GetType()))
 				{
 					return typeConverter.ConvertFrom(obj);
 				}
