@@ -82,11 +82,16 @@ namespace solbeBex.Client.Presentation.BaseControl.Advanced
                     InvokeDataSelected(args.Result);
                 else
                 {
-                    // Without sucsOnFail a failed job reports nothing to the caller; the error is
-                    // passed as the selected data instead of a result.
+                    // Without sucsOnFail a failed job reports nothing to the caller and the
+                    // dialog is only closed; with it the error is passed as the selected data
+                    // instead of a result.
                     if (sucsOnFail)
                     {
                         InvokeDataSelected(args.Error);
+                    }
+                    else
+                    {
+                        InvokeCancelSelected();
                     }
                 }
             }, _pars);
