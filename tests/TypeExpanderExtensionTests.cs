@@ -54,8 +54,8 @@ namespace solbeBex.Client.Presentation.Tests
         [Theory]
         [InlineData(0, "0:00")]
         [InlineData(65, "1:05")]
-        [InlineData(3725, "1:2:05")]
-        [InlineData(86405, "0:05")]
+        [InlineData(3725, "1:02:05")]
+        [InlineData(86405, "24:00:05")]
         public void ToHHMMSS(int seconds, string expected)
         {
             Assert.Equal(expected, TimeSpan.FromSeconds(seconds).ToHHMMSS());

@@ -418,20 +418,16 @@ namespace solbeBex.Client.Presentation.ApplicationContainer {
 
             SplashScreen.HeaderContent = content;
 
-            // The fade states run only for a jSplashScreen with animation on. Otherwise only
-            // IsBusy changes, and the splashScreen grid's own visibility is left untouched.
-            if (SplashScreen is jSplashScreen && UseAnimation) {
-                VisualStateManager.GoToState(this, "SplashScreenVisible", UseAnimation);
-            }
+            // The splashScreen grid is collapsed until its visual state shows it, whatever splash
+            // screen it holds; UseAnimation only decides the transitions.
+            VisualStateManager.GoToState(this, "SplashScreenVisible", UseAnimation);
 
             SplashScreen.IsBusy = true;
         }
 
         internal void HideSplashScreen() {
             SplashScreen.IsBusy = false;
-            if (SplashScreen is jSplashScreen && UseAnimation) {
-                VisualStateManager.GoToState(this, "SplashScreenInvisible", UseAnimation);
-            }
+            VisualStateManager.GoToState(this, "SplashScreenInvisible", UseAnimation);
         }
 
         /// <summary>

@@ -29,11 +29,12 @@ namespace solbeBex.Client.Presentation.Common
         }
 
         /// <summary>
-        /// Returns null when the focused element is not a FrameworkElement.
+        /// The element focused within the control's focus scope; null when it is not a
+        /// FrameworkElement.
         /// </summary>
         public static FrameworkElement GetFocusedElement(this FrameworkElement control)
         {
-            return FocusManager.GetFocusedElement(control) as FrameworkElement;
+            return FocusManager.GetFocusedElement(FocusManager.GetFocusScope(control)) as FrameworkElement;
         }
 
         public static string GetDefaultElementPath(this FrameworkElement element)

@@ -15,8 +15,8 @@ namespace solbeBex.Client.Presentation.Controls
 	[ContentPropertyAttribute("ValueContent")]
 	public class LeftHeaderContainer : UserControl
 	{
-		public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register("HeaderProperty", typeof(object), typeof(LeftHeaderContainer), new PropertyMetadata(LeftContent_Changed));
-		public static readonly DependencyProperty ValueContentProperty = DependencyProperty.Register("ValueContentProperty", typeof(object), typeof(LeftHeaderContainer), new PropertyMetadata(RightContent_Changed));
+		public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register("Header", typeof(object), typeof(LeftHeaderContainer), new PropertyMetadata(LeftContent_Changed));
+		public static readonly DependencyProperty ValueContentProperty = DependencyProperty.Register("ValueContent", typeof(object), typeof(LeftHeaderContainer), new PropertyMetadata(RightContent_Changed));
 		internal BaseControl.BaseControl BaseControl;
 		/// <summary>
 		/// Static list of every loaded row in the process; rows join on Loaded and leave on

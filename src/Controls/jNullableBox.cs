@@ -68,8 +68,15 @@ namespace solbeBex.Client.Presentation.Controls
 			if (Combo != null)
 				Combo.SelectedIndex = -1;
 
+			// Text set from code raises neither KeyUp nor LostFocus, so the empty text is pushed
+			// through the box's own jBinding.
 			if (TextBox != null)
+			{
 				TextBox.Text = string.Empty;
+				var binding = BaseControl.BaseControl.GetjBinding(TextBox);
+				if (binding != null)
+					binding.UpdateSource();
+			}
 
 			// A TextBlock gets null rather than an empty string, unlike the TextBox above.
 			if (TextBlock != null)

@@ -11,8 +11,9 @@ namespace solbeBex.Client.Presentation.Util
     public class SuperWorker
     {
         /// <summary>
-        /// Handlers receive the caught exception as Parameter1 and set Parameter2 to the exception
-        /// to show; if none set it, no error is shown or passed on.
+        /// Handlers receive the caught exception as Parameter1; Parameter2 starts as the same
+        /// exception and is the one shown and passed on: a handler may replace it, or set it to
+        /// null so that no error is shown or passed on.
         /// </summary>
         public static event EventHandler<GenericEventArgs2<Exception, Exception>> ExceptionByDoWork;//Второй экс - тот, котоый будет 
 
@@ -94,7 +95,7 @@ namespace solbeBex.Client.Presentation.Util
             var callerParams = e.Result as WorkerParams; //Получение переданных параметров (которые вернул DoWork)
             Exception exception = callerParams.ServerException;
 
-            var exArg = new GenericEventArgs2<Exception, Exception>(exception, null);
+            var exArg = new GenericEventArgs2<Exception, Exception>(exception, exception);
             // Subscribers decide which exception, if any, reaches the user and the callback.
             LookAtException(exArg);
 

@@ -320,16 +320,11 @@ namespace solbeBex.Client.Presentation.jBinding
 
 		private void ElementAsSelector_SelectionChanged(object sender, SelectionChangedEventArgs e)
 		{
-			// With no added items, for example when the selection is cleared, AddedItems[0] throws
-			// and the change is not pushed to the data.
-			try
-			{
-				var sel = (Selector)sender;
-				var value = e.AddedItems[0].GetProperty(sel.SelectedValuePath);
-				ProcessValueToData(value);
-			}
-			catch (System.IndexOutOfRangeException)
-			{ }
+			// With no added items, for example when the selection is cleared, null is pushed to
+			// the data.
+			var sel = (Selector)sender;
+			var value = e.AddedItems.Count == 0 ? null : e.AddedItems[0].GetProperty(sel.SelectedValuePath);
+			ProcessValueToData(value);
 		}
 
 		public void ProcessValueToData(object value)

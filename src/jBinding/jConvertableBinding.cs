@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Data;
 using System.Windows.Markup;
 using solbeBex.Client.Presentation.jBinding.BaseConverters;
+using solbeBex.Utility.Extensions;
 
 #endregion
 
@@ -58,9 +59,10 @@ namespace solbeBex.Client.Presentation.jBinding
         }
 
         /// <summary>
-        /// This is the declared type of the Path property on the current data context. It falls
-        /// back to Object when there is no context or no such property, so the later cast becomes a
-        /// no-op.
+        /// This is the declared type of the Path property on the current data context; a dotted
+        /// path such as "Order.Quantity" is followed as GetProperty follows it, and the type of its
+        /// last property is given. It falls back to Object when there is no context or no such
+        /// property, so the later cast becomes a no-op.
         /// </summary>
         protected Type SourceType
         {
@@ -68,7 +70,9 @@ namespace solbeBex.Client.Presentation.jBinding
             {
                 if (CurrentDataContext != null)
                 {
-                    var property = CurrentDataContext.GetType().GetProperty(Path);
+                    var delimiterPos = Path.LastIndexOf('.');
+                    var owner = delimiterPos == -1 ? CurrentDataContext : CurrentDataContext.GetPropertyOrNull(Path.Substring(0, delimiterPos));
+                    var property = owner == null ? null : owner.GetType().GetProperty(Path.Substring(delimiterPos + 1));
                     if (property != null)
                         return property.PropertyType;
                 }

@@ -11,7 +11,7 @@ namespace solbeBex.Client.Presentation.jBinding
     public class jNullContextBinding : jValidationBinding
     {
         public jNullContextBinding(string elementPropertyPath)
-            : this(elementPropertyPath, null)
+            : this(elementPropertyPath, string.Empty)
         {
         }
 

@@ -98,22 +98,35 @@ namespace solbeBex.Client.Presentation.jBinding
 
         public GroupUpdateMode UpdateGroupMode { get; set; }
 
+        private bool _refreshedByGroup;
+
         /// <summary>
         /// After this binding's target is refreshed, every other binding in the same group that is
         /// marked UpdateTargetWhenGroupFromData or Both refreshes too. Skipping this binding itself
-        /// prevents it from updating itself again.
+        /// prevents it from updating itself again, and a refresh made by a group update starts no
+        /// group update of its own, so each marked binding refreshes once per change.
         /// </summary>
         protected void SetTargetValueChanged(Object dataValue)
         {
             InvokeTargetValueChanged(dataValue);
-            if (this.BaseControl != null)
-                foreach (var binding in this.BaseControl.GetjBindingByParentIsThisAndBindingGroup(this.BindingGroup)
+            if (this.BaseControl != null && !_refreshedByGroup)
+                foreach (jReadOnlyBinding binding in this.BaseControl.GetjBindingByParentIsThisAndBindingGroup(this.BindingGroup)
                     .Where(b => b is jReadOnlyBinding && (((jReadOnlyBinding)b).UpdateGroupMode == GroupUpdateMode.UpdateTargetWhenGroupFromData ||
                                                          ((jReadOnlyBinding)b).UpdateGroupMode == GroupUpdateMode.Both))
                     .ToArray())
                 {
                     if (binding != this)
-                        binding.UpdateTarget();
+                    {
+                        binding._refreshedByGroup = true;
+                        try
+                        {
+                            binding.UpdateTarget();
+                        }
+                        finally
+                        {
+                            binding._refreshedByGroup = false;
+                        }
+                    }
                 }
         }
 

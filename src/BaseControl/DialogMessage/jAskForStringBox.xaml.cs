@@ -50,9 +50,9 @@ namespace solbeBex.Client.Presentation.BaseControl.DialogMessage
 			if (isMultiLine)
 			{
 			    txt.MinHeight = 70;
-				// Swallows Return at the header so Enter adds a line in the text box instead of
-				// reaching the dialog.
-				header.KeyDown += (sender, args) =>
+				// The text box handles Enter's KeyDown itself and adds a line; its KeyUp is swallowed
+				// at the header so it does not reach the dialog's default buttons (DataControl.OnKeyUp).
+				header.KeyUp += (sender, args) =>
 				                  	{
 				                  		if (args.Key == Key.Return)
 				                  			args.Handled = true;

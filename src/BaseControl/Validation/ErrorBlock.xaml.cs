@@ -31,9 +31,9 @@ namespace solbeBex.Client.Presentation.BaseControl.Validation
             {
                 // Before load nothing is bound yet, so setters only store the value and OnLoaded
                 // binds later.
-                if (isLoaded) UnbindToBaseControl(FindName(_baseControlName) as BaseControl);
+                if (isLoaded) UnbindToBaseControl(FindNameInParentScope(_baseControlName) as BaseControl);
                 _baseControlName = value;
-                if (isLoaded) BindToBaseControl(FindName(_baseControlName) as BaseControl);
+                if (isLoaded) BindToBaseControl(FindNameInParentScope(_baseControlName) as BaseControl);
             }
         }
 
@@ -58,12 +58,21 @@ namespace solbeBex.Client.Presentation.BaseControl.Validation
             isLoaded = true;
             BaseControl bc = null;
             if (!string.IsNullOrEmpty(BaseControlName))
-                bc = (BaseControl)FindName(BaseControlName);
+                bc = (BaseControl)FindNameInParentScope(BaseControlName);
             if (BaseControl != null)
                 bc = BaseControl;
             if (bc == null)
                 bc = this.FindAncestor<BaseControl>();
             BindToBaseControl(bc);
+        }
+
+        /// <summary>
+        /// The ErrorBlock's own name scope holds only txt, so names are looked up in the scope it
+        /// stands in, its parent's.
+        /// </summary>
+        private object FindNameInParentScope(string name)
+        {
+            return ((Parent as FrameworkElement) ?? this).FindName(name);
         }
 
         #region Bind to object

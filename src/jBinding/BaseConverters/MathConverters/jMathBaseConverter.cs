@@ -62,10 +62,8 @@ namespace solbeBex.Client.Presentation.jBinding.BaseConverters.MathConverters
                 double result = Process(input, Operand);
                 return result.CastOrConvert(valueType);
             }
-            // Anything that does not parse as a double throws rather than returning the value
-            // unchanged.
-            throw new InvalidCastException(
-                "Can not understand source value as double value");
+            // Anything that does not parse as a double is returned unchanged.
+            return value;
         }
 
         private object DoBackOperation(object value)
@@ -77,8 +75,7 @@ namespace solbeBex.Client.Presentation.jBinding.BaseConverters.MathConverters
                 double result = ProcessBack(input, Operand);
                 return result.CastOrConvert(valueType);
             }
-            throw new InvalidCastException(
-                "Can not understand source value as double value");
+            return value;
         }
 
         public override object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -252,14 +252,15 @@ namespace solbeBex.Utility.Extensions
 		}
 
 		/// <summary>
-		/// Minutes are not padded and hours are shown only when nonzero: 1h 2m 5s gives "1:2:05"
-		/// and 65s gives "1:05". Days are dropped.
+		/// Hours are shown only when nonzero, and then the minutes take two digits; whole days count
+		/// in the hours: 65s gives "1:05", 1h 2m 5s gives "1:02:05" and a day and 5s "24:00:05".
 		/// </summary>
 		public static string ToHHMMSS(this TimeSpan ts)
 		{
 			string res = string.Format("{0}:{1}", ts.Minutes, ts.Seconds.ToString().PadLeft(2, '0'));
-			if (ts.Hours > 0)
-				res = ts.Hours + ":" + res;
+			var hours = (int)ts.TotalHours;
+			if (hours > 0)
+				res = hours + ":" + res.PadLeft(5, '0');
 			return res;
 		}
 
