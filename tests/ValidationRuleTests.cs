@@ -139,6 +139,7 @@ namespace solbeBex.Client.Presentation.Tests
             rule.InvertedRule = new jNotNullRule();
             Assert.True(Passes(rule, null));
             Assert.False(Passes(rule, "x"));
+            Assert.Equal("Error: Нельзя указать значение x.", Assert.Throws<jValidationException>(() => rule.Validate("x", null)).Message);
         }
     }
 }

@@ -279,9 +279,14 @@ namespace solbeBex.Client.Presentation.ApplicationContainer {
         }
 
         /// <summary>
-        /// Hides the overlay and clears the presenters, but leaves _dialogQueue as it is.
+        /// Unbinds the visible dialog, empties _dialogQueue, hides the overlay and clears the
+        /// presenters, so no closed dialog comes back.
         /// </summary>
         public void CloseAllDialogs() {
+            if (Dialog != null) {
+                UnbindDialog(Dialog);
+            }
+            _dialogQueue.Clear();
             HideDialog();
         }
 

@@ -107,35 +107,27 @@ namespace solbeBex.Client.Presentation.Util
                 new ErrorBox(exceptionFinal.Message).ShowDialog(_baseControl);
             // ReSharper restore DoNotCallOverridableMethodsInConstructor
 
+            // The splash is hidden before the caller's callback runs, so a job that the callback
+            // starts keeps its own splash. With jobs queued, it is hidden only when the next one
+            // has no splash content of its own; otherwise only when the finished job had a splash.
+            var hideSplashScreen = OperationQueue.Count > 0
+                ? OperationQueue.Peek().SplashContent == null
+                : !callerParams.dontShowSplash;
+            if (hideSplashScreen)
+                _applicationContainer.HideSplashScreen();
+
             if (callerParams.RunWorkerCompletedEventHandler != null)
                 callerParams.RunWorkerCompletedEventHandler(sender, new RunWorkerCompletedEventArgs(callerParams.Data, exceptionFinal, e.Cancelled)); //Вызов RunWorkerCompleted из переданных параметров
 
             if (OperationQueue.Count > 0)
             {
                 var param = OperationQueue.Dequeue();
-
-                #region Потомучто ущасно
-                // The splash screen is hidden only for a queued job that has no splash content of
-                // its own.
-                var showSprashScreen = param.SplashContent == null;
-
-
-                if (showSprashScreen)
-                    _applicationContainer.HideSplashScreen();
-                #endregion
                 if (_baseControl != null)
                 {
                     _baseControl.DoWork(param.SplashContent, param.DoWorkEventHandler, param.RunWorkerCompletedEventHandler, (object[])param.InitialData);
                 }
                 else
                     throw new NotImplementedException("DoWorkByDialog не поддерживает очереди заданий. Вызывайте DoWorkByDialog только по завершению предыдущего");
-            }
-            else
-            {
-                // When the queue is empty, the splash is hidden unless the finished job ran
-                // without one.
-                if (!callerParams.dontShowSplash)
-                    _applicationContainer.HideSplashScreen();
             }
         }
 

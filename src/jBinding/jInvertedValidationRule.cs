@@ -26,8 +26,9 @@ namespace solbeBex.Client.Presentation.jBinding
             {
                 return;
             }
-            
-            ThrowInvalid();
+
+            // The default ErrorText is a template, so its slots are filled with the value.
+            throw new jValidationException(InvalidResultType, FormatError(value));
         }
 
         public jValidationRule InvertedRule { get; set; }

@@ -67,12 +67,17 @@ namespace solbeBex.Client.Presentation.BaseControl.Validation
         }
 
         /// <summary>
-        /// The ErrorBlock's own name scope holds only txt, so names are looked up in the scope it
-        /// stands in, its parent's.
+        /// The ErrorBlock's own name scope holds only txt, so names are looked up in the scopes it
+        /// stands in, its parents', from the nearest outward; the first match wins.
         /// </summary>
         private object FindNameInParentScope(string name)
         {
-            return ((Parent as FrameworkElement) ?? this).FindName(name);
+            for (var element = (Parent as FrameworkElement) ?? this; element != null; element = element.Parent as FrameworkElement)
+            {
+                var found = element.FindName(name);
+                if (found != null) return found;
+            }
+            return null;
         }
 
         #region Bind to object
