@@ -385,6 +385,16 @@ namespace solbeBex.Client.Presentation.BaseControl
 
         private static void jBindingChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs dependencyPropertyChangedEventArgs)
         {
+            // The replaced binding, or each member of a replaced collection, is killed, which takes
+            // it out of the registry; a null value only clears.
+            var oldBinding = (JBindingBase)dependencyPropertyChangedEventArgs.OldValue;
+            if (oldBinding is jBindingCollection)
+                foreach (var binding in ((jBindingCollection)oldBinding).Bindings)
+                    binding.Kill();
+            else if (oldBinding != null)
+                oldBinding.Kill();
+            if (dependencyPropertyChangedEventArgs.NewValue == null)
+                return;
             // The cast assumes the attached property is only set on a FrameworkElement; any other
             // DependencyObject throws here.
             SetjBinding((FrameworkElement)dependencyObject, (JBindingBase)dependencyPropertyChangedEventArgs.NewValue);

@@ -66,11 +66,13 @@ namespace solbeBex.Client.Presentation.BaseControl
 		protected bool DontProceedDetaultButtonOnce;
 
 		/// <summary>
-		/// Default buttons are re-wired on every Loaded, but initial data is loaded only on the
-		/// first Loaded because isLoaded is never reset.
+		/// Default buttons are re-wired on every Loaded, each handler once, and a control loaded
+		/// again takes work again, but initial data is loaded only on the first Loaded because
+		/// isLoaded is never reset.
 		/// </summary>
 		private void DataUserControl_Loaded(object sender, RoutedEventArgs e)
 		{
+			isUnloaded = false;
 			InitDefaultButtons();
 
 			if (!isLoaded)
@@ -223,8 +225,14 @@ namespace solbeBex.Client.Presentation.BaseControl
 			var cancelButton = (ButtonBase) FindName(CancelButtonName);
 			if (cancelButton != null && cancelButton.Visibility == Visibility.Visible && cancelButton.IsEnabled)
 			{
-				cancelButton.Click += (sender, args) => CancelButtonClicked();
+				cancelButton.Click -= CancelButton_Click;
+				cancelButton.Click += CancelButton_Click;
 			}
+		}
+
+		private void CancelButton_Click(object sender, RoutedEventArgs e)
+		{
+			CancelButtonClicked();
 		}
 
 		private void InitClickAccept()
@@ -232,8 +240,14 @@ namespace solbeBex.Client.Presentation.BaseControl
 			var okButton = (ButtonBase)FindName(AcceptButtonName);
 			if (okButton != null && okButton.Visibility == Visibility.Visible && okButton.IsEnabled)
 			{
-				okButton.Click += (sender, args)=> AcceptButtonClicked();
+				okButton.Click -= AcceptButton_Click;
+				okButton.Click += AcceptButton_Click;
 			}
+		}
+
+		private void AcceptButton_Click(object sender, RoutedEventArgs e)
+		{
+			AcceptButtonClicked();
 		}
 
 

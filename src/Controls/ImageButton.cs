@@ -78,11 +78,21 @@ namespace solbeBex.Client.Presentation.Controls
             }
             set
             {
-                // Any failure, such as the template not yet being applied, is swallowed here, so
-                // the Stretch value is lost without a trace.
+                // Before the template is applied the part is missing and the failure is swallowed
+                // here; the value is kept and OnApplyTemplate sets the Stretch then.
+                _fillSpace = value;
                 try { ((Image)GetTemplateChild("PART_image")).Stretch = value ? Stretch.Fill : Stretch.None; }
                 catch { }
             }
+        }
+
+        private bool? _fillSpace;
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            if (_fillSpace.HasValue)
+                FillSpace = _fillSpace.Value;
         }
 
 
@@ -115,12 +125,13 @@ namespace solbeBex.Client.Presentation.Controls
 
         protected override void OnMouseEnter(System.Windows.Input.MouseEventArgs e)
         {
-            // The base handler is not called, so the enter event is not passed on to ButtonBase.
+            base.OnMouseEnter(e);
             SetBigger(this);
         }
 
         protected override void OnMouseLeave(System.Windows.Input.MouseEventArgs e)
         {
+            base.OnMouseLeave(e);
             SetSmaller(this);
         }
     }

@@ -100,9 +100,9 @@ namespace solbeBex.Client.Presentation.Controls
 
 				BaseControl = this.FindAncestor<BaseControl.BaseControl>();
 
-				// This handler is added again on each Loaded, so a row loaded twice recalculates
-				// once per load.
-				leftContent.LayoutUpdated += (o, eventArgs) => ResetLeftSize();
+				// The handler is added on each Loaded and removed on Unloaded, so a row loaded
+				// again recalculates once per layout pass.
+				leftContent.LayoutUpdated += LeftContent_LayoutUpdated;
 
 				};
 
@@ -126,6 +126,12 @@ namespace solbeBex.Client.Presentation.Controls
 		private void OnUnloaded(object sender, RoutedEventArgs routedEventArgs)
 		{
 			controls.Remove(this);
+			leftContent.LayoutUpdated -= LeftContent_LayoutUpdated;
+		}
+
+		private void LeftContent_LayoutUpdated(object sender, System.EventArgs e)
+		{
+			ResetLeftSize();
 		}
 
 		public VerticalAlignment LeftAlignment

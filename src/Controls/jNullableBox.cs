@@ -33,18 +33,30 @@ namespace solbeBex.Client.Presentation.Controls
 			               	{
 			               		var deleteButton = this.GetTemplateChild("PART_deleteButton") as DeleteButton;
 			               		if (deleteButton != null)
-			               			deleteButton.Click += (o, eventArgs) => { this.NullaleIt(); };
+			               		{
+			               			deleteButton.Click -= DeleteButton_Click;
+			               			deleteButton.Click += DeleteButton_Click;
+			               		}
 
 								// Moves the content's margin onto the wrapper and zeroes it on the
 								// content, so the clear button is positioned with the content
 								// instead of sitting outside its margin. Content must be a
-								// FrameworkElement here or the cast throws.
-								if (this.Content != null)
+								// FrameworkElement here or the cast throws. The margin of the same
+								// content is moved once, so a later Loaded keeps it on the wrapper.
+								if (this.Content != null && this.Content != _marginMovedFrom)
 								{
+									_marginMovedFrom = Content;
 									Margin = ((FrameworkElement)Content).Margin;
 									((FrameworkElement)Content).Margin = new Thickness(0);
 								}
 			               	};
+		}
+
+		private object _marginMovedFrom;
+
+		private void DeleteButton_Click(object sender, RoutedEventArgs e)
+		{
+			this.NullaleIt();
 		}
 
 		#endregion конструктор

@@ -160,7 +160,7 @@ namespace solbeBex.Client.Presentation.jBinding
 			#endregion
 
 			// An unknown control throws at run time, but in the designer null is returned instead.
-			if(UIElement != null && !DesignerProperties.GetIsInDesignMode(UIElement))
+			if(element != null && !DesignerProperties.GetIsInDesignMode(element))
 				throw new NotImplementedException("You have to provide ProvideDefaultProperty event for " + elementType.FullName);
 
 			return null;
@@ -448,8 +448,9 @@ namespace solbeBex.Client.Presentation.jBinding
 		}
 
 		/// <summary>
-		/// This must walk the same chain as BindPropertyChanged. If an intermediate value changed
-		/// in between, the old objects stay subscribed.
+		/// This must walk the same chain as BindPropertyChanged. An intermediate value replaced with
+		/// notice is subscribed again at once in dataContext_PropertyChanging; one replaced without
+		/// notice leaves the old objects subscribed.
 		/// </summary>
 		private void UnbindPropertyChanged(object currentDataContext, string path)
 		{
@@ -483,20 +484,30 @@ namespace solbeBex.Client.Presentation.jBinding
 		}
 
 		/// <summary>
-		/// Reacts only when the watched remaining path equals the property name, or when the path
-		/// is empty (any change). A dotted path like "A.B" on the root never matches, so changes
-		/// there come through the deeper object instead.
+		/// Reacts when the watched remaining path equals the property name, when the path is empty
+		/// (any change), or when the property is an earlier step of a dotted path: for "A.B" a new A
+		/// replaces the old one, so the chain is released and subscribed again before the target
+		/// is refreshed.
 		/// </summary>
 		private void dataContext_PropertyChanging(object sender, PropertyChangedEventArgs e)
 		{
 			string path;
 			var notifier = sender as INotifyPropertyChanged;
 			if (notifier != null && HandlingContext.TryGetValue(notifier, out path))
-				if (path == e.PropertyName || string.IsNullOrEmpty(path))
+			{
+				var intermediateReplaced = path.StartsWith(e.PropertyName + ".", StringComparison.Ordinal);
+				if (intermediateReplaced)
+				{
+					foreach (var subscribed in HandlingContext.Keys.ToArray())
+						SimpleUnbindPropertyChanged(subscribed, null);
+					SetHandlerForPropertyChangedEvent();
+				}
+				if (path == e.PropertyName || string.IsNullOrEmpty(path) || intermediateReplaced)
 				{
 					InvokeDataContextPropertyChanged(sender, e);
 					dataContext_PropertyChanged(sender, e);
 				}
+			}
 		}
 
 		protected virtual void dataContext_PropertyChanged(object sender, PropertyChangedEventArgs e)

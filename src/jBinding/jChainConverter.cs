@@ -56,12 +56,15 @@ namespace solbeBex.Client.Presentation.jBinding
         /// <param name="culture">The culture to use in the converter.</param>
         object IValueConverter.Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Convert runs innermost first. The inner converter is asked for ThisType when one is
-            // set, and this converter then produces targetType. For example, if Inner has ThisType
-            // decimal, Convert(v, string) becomes this.Convert(Inner.Convert(v, decimal), string).
+            // Convert runs innermost first. The inner converter is asked for its own ThisType when
+            // it sets one, as in ConvertBack, and this converter then produces targetType. For
+            // example, if Inner has ThisType decimal, Convert(v, string) becomes
+            // this.Convert(Inner.Convert(v, decimal), string).
             if (Converter != null)
             {
-                return Convert(Converter.Convert(value, ThisType ?? targetType, parameter, culture), targetType, parameter, culture);
+                var chainConverter = Converter as jChainConverter;
+                var innerType = chainConverter != null ? chainConverter.ThisType : null;
+                return Convert(Converter.Convert(value, innerType ?? targetType, parameter, culture), targetType, parameter, culture);
             }
             return Convert(value, targetType, parameter, culture);
         }

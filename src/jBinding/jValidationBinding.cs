@@ -309,7 +309,9 @@ namespace solbeBex.Client.Presentation.jBinding
                                     if (iEx.Type == jValidationResultType.Error)
                                         throw;
 
-                                    warning = iEx;
+                                    // A stored setter warning keeps its priority.
+                                    if (warning == null)
+                                        warning = iEx;
                                     errorWithLowerPriorityFound = true;
                                 }
                             }
@@ -605,14 +607,14 @@ namespace solbeBex.Client.Presentation.jBinding
         public event EventHandler FirstErrorChanged;
 
         /// <summary>
-        /// FirstErrorChanged is raised twice here: once with e, and again from the parameterless
-        /// overload.
+        /// FirstErrorChanged is raised once, with e, and PropertyChanged for FirstError after it.
         /// </summary>
         public void InvokeFirstErrorChanged(EventArgs e)
         {
             var handler = FirstErrorChanged;
             if (handler != null) handler(this, e);
-            this.InvokeFirstErrorChanged();
+            var propertyChanged = PropertyChanged;
+            if (propertyChanged != null) propertyChanged(this, new PropertyChangedEventArgs("FirstError"));
         }
 
         protected void InvokeFirstErrorChanged()

@@ -15,31 +15,40 @@ namespace solbeBex.Client.Presentation.BaseControl.Selection
         #region Selectable Grids
 
         /// <summary>
-        /// Each call adds new handlers without removing earlier ones, so setting SelectionMode to a
-        /// non-None value more than once raises the selection events several times per row.
+        /// Each call removes the handlers before adding them, so setting SelectionMode to a
+        /// non-None value more than once still raises the selection events once per row.
         /// </summary>
         protected void BindGrid()
         {
             var grid = TryGetSelectableGrid();
-            grid.SelectionChanged += (sender, args) => UpdateHasSelection();
-            // A row selected directly (for example by double click) completes the selection at
-            // once, without needing OK; in MultiRow mode only that single row is passed on.
-            grid.RowSelected += (sender, args) =>
-                                    {
-                                        switch (SelectionMode)
-                                        {
-                                            case GridSelectionMode.MultiRow:
-                                                InvokeMultiDataSelected(new object[] { args.RowObject });
-                                                return;
-                                            case GridSelectionMode.SingleRow:
-                                            default:
-                                                InvokeDataSelected(args.RowObject);
-                                                return;
-                                        }
-                                    };
+            grid.SelectionChanged -= Grid_SelectionChanged;
+            grid.SelectionChanged += Grid_SelectionChanged;
+            grid.RowSelected -= Grid_RowSelected;
+            grid.RowSelected += Grid_RowSelected;
             // Runs once right away so the "must select" error is shown before the user changes
             // anything.
             UpdateHasSelection();
+        }
+
+        private void Grid_SelectionChanged(object sender, EventArgs args)
+        {
+            UpdateHasSelection();
+        }
+
+        // A row selected directly (for example by double click) completes the selection at
+        // once, without needing OK; in MultiRow mode only that single row is passed on.
+        private void Grid_RowSelected(object sender, RowSelectedEventArgs args)
+        {
+            switch (SelectionMode)
+            {
+                case GridSelectionMode.MultiRow:
+                    InvokeMultiDataSelected(new object[] { args.RowObject });
+                    return;
+                case GridSelectionMode.SingleRow:
+                default:
+                    InvokeDataSelected(args.RowObject);
+                    return;
+            }
         }
 
         public override bool AutoSize

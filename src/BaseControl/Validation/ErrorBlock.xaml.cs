@@ -86,6 +86,8 @@ namespace solbeBex.Client.Presentation.BaseControl.Validation
         {
             if (baseControl != null)
             {
+                // Removed first, so a control bound again on a later Loaded holds one handler.
+                baseControl.FirstErrorChanged -= FirstErrorChanged;
                 baseControl.FirstErrorChanged += FirstErrorChanged;
                 UpdateError(baseControl);
             }

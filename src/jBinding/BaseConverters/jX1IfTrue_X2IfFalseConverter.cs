@@ -21,10 +21,10 @@ namespace solbeBex.Client.Presentation.jBinding.BaseConverters
 
 		public override object ConvertBack(object value, System.Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
-			// Compares by reference, so an equal but distinct boxed value matches neither and
-			// yields null.
-			if (value == X1) return true;
-			if (value == X2) return false;
+			// Compares by value, so an equal but distinct boxed number or string still matches;
+			// a value equal to neither yields null.
+			if (Equals(value, X1)) return true;
+			if (Equals(value, X2)) return false;
 			return null;
 		}
 	}
