@@ -265,32 +265,31 @@ namespace solbeBex.Client.Presentation.BaseControl
 		}
 
 		/// <summary>
-		/// A null splashContent means no splash screen; despite its name, showSplashScreen is true
-		/// exactly when there is no splash content.
+		/// A null splashContent means no splash screen.
 		/// </summary>
 		public void DoWork(object splashContent, MutliWorkEventHandler doWorkEventHandler, RunWorkerCompletedEventHandler runWorkerCompletedEventHandler, params object[] initialData)
 		{
-			var showSplashScreen = splashContent == null;
+			var dontShowSplash = splashContent == null;
 			var superWorker = GetSuperWorker();
 			// Work requested after the control was unloaded is dropped silently.
 			if (isUnloaded)
 			{
 				return;
 			}
-			if (!showSplashScreen)
+			if (!dontShowSplash)
 			{
 				ShowSplashScreen(splashContent);
 			}
 			//проверка на busy еще в WorkerParams.DoWork, тем не менее важно, не помещать весь дальнейший код в else ветку, т.к. возможно выполнение кода уже будет недоступно, при том что в очередь он может быть помещен
 			if (!superWorker._worker.IsBusy)
 			{
-				var workerParams = new WorkerParams(initialData, doWorkEventHandler, runWorkerCompletedEventHandler, splashContent, showSplashScreen);
+				var workerParams = new WorkerParams(initialData, doWorkEventHandler, runWorkerCompletedEventHandler, splashContent, dontShowSplash);
 				superWorker._worker.RunWorkerAsync(workerParams);
 			}
 			else
 			{
-				var worker = new BackgroundWorkerParams(initialData, doWorkEventHandler, runWorkerCompletedEventHandler, splashContent, this);
-				superWorker.OperationQueue.Enqueue(worker);
+				var queuedParams = new BackgroundWorkerParams(initialData, doWorkEventHandler, runWorkerCompletedEventHandler, splashContent, this);
+				superWorker.OperationQueue.Enqueue(queuedParams);
 			}
 		}
 

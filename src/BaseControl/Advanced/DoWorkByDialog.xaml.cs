@@ -25,15 +25,15 @@ namespace solbeBex.Client.Presentation.BaseControl.Advanced
         /// </summary>
         public static void ShowDialogAndDoWork(MutliWorkEventHandler doWorkEventHandler, string splashScreenText, bool allowCancel, DataSelectedEventHandler onSucceded, bool callSuccesOnFail, BaseControl parent, params object[] pars)
         {
-            var doWorkEventHandlers = new DoWorkByDialog(doWorkEventHandler, pars, splashScreenText, allowCancel);
+            var dialog = new DoWorkByDialog(doWorkEventHandler, pars, splashScreenText, allowCancel);
             // Set before ShowDialog, since the completion callback reads it when the work ends.
-            doWorkEventHandlers.sucsOnFail = callSuccesOnFail;
-            doWorkEventHandlers.ShowDialog(onSucceded, parent);
+            dialog.sucsOnFail = callSuccesOnFail;
+            dialog.ShowDialog(onSucceded, parent);
         }
         public static void ShowDialogAndDoWork(MutliWorkEventHandler doWorkEventHandler, string splashScreenText, bool allowCancel, DataSelectedEventHandler onSucceded, BaseControl parent, params object[] pars)
         {
-            var doWorkEventHandlers = new DoWorkByDialog(doWorkEventHandler, pars, splashScreenText, allowCancel);
-            doWorkEventHandlers.ShowDialog(onSucceded, parent);
+            var dialog = new DoWorkByDialog(doWorkEventHandler, pars, splashScreenText, allowCancel);
+            dialog.ShowDialog(onSucceded, parent);
         }
        
         /// <summary>
