@@ -335,12 +335,11 @@ namespace solbeBex.Client.Presentation.ApplicationContainer {
                 }
             }
 
-            var dialog = dialogControl;
-            okCancel.errorBox.BaseControl = dialog;
+            okCancel.errorBox.BaseControl = dialogControl;
 
-            if (dialog.Icon != null || !String.IsNullOrEmpty(dialog.Title)) {
-                dlgHeader.Image = dialog.Icon;
-                dlgHeader.Header = dialog.Title;
+            if (dialogControl.Icon != null || !String.IsNullOrEmpty(dialogControl.Title)) {
+                dlgHeader.Image = dialogControl.Icon;
+                dlgHeader.Header = dialogControl.Title;
                 dlgHeader.Visibility = Visibility.Visible;
             }
             else {

@@ -21,11 +21,10 @@ namespace solbeBex.Client.Presentation.Common
 
         public static ResourceDictionary LoadVisualResource()
         {
-            var result = new ResourceDictionary()
+            return new ResourceDictionary()
             {
 				Source = new Uri("/solbeBex.Client.Presentation.Wpf;component/DefaultWPFVisualStyle.xaml", UriKind.RelativeOrAbsolute)
             };
-            return result;
         }
 
         /// <summary>

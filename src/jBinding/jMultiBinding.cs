@@ -62,8 +62,7 @@ namespace solbeBex.Client.Presentation.jBinding
             var values = Bindings.Select(b => b.GetValueForTarget()).ToArray();
             // The values array keeps the same order as Bindings, so the converter may rely on
             // position: for two children, values[0] comes from the first one added.
-            object result = MultiConverter.Convert(values);
-            return result;
+            return MultiConverter.Convert(values);
         }
 
         internal override void Unbind()

@@ -151,11 +151,7 @@ namespace solbeBex.Client.Presentation.jBinding
                     throw new SomethingInvalidException();
 
                 if (uiElement.DataContext.HasProperty(this.Path))
-                {
-                    var val = uiElement.DataContext.GetProperty(this.Path);
-                    val = Convert(val);
-                    return val;
-                }
+                    return Convert(uiElement.DataContext.GetProperty(this.Path));
             }
             return null;
         }

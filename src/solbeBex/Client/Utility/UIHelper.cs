@@ -57,13 +57,13 @@ namespace solbeBex.Client.Utility
 		public static T FindAncestor<T>(this FrameworkElement element)
 			where T : DependencyObject
 		{
-			return (T)FindAncestorUpstairs<T>(element, false, true);
+			return FindAncestorUpstairs<T>(element, false, true);
 		}
 
 		public static T FindAncestor<T>(this FrameworkElement element, bool useTemplatedParent)
 			where T : DependencyObject
 		{
-			return (T)FindAncestorUpstairs<T>(element, false, useTemplatedParent);
+			return FindAncestorUpstairs<T>(element, false, useTemplatedParent);
 		}
 
 		private static T FindAncestorUpstairs<T>(this DependencyObject element, bool includeThis, bool useTemplatedParent)

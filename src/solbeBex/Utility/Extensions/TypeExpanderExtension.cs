@@ -99,8 +99,7 @@ namespace solbeBex.Utility.Extensions
 
 			if (pi != null)
 			{
-				object objOut = pi.GetValue(obj, null);
-				return objOut;
+				return pi.GetValue(obj, null);
 			}
 			else
 			{
