@@ -375,7 +375,7 @@ namespace solbeBex.Client.Presentation.ApplicationContainer {
             DequeueDialog();
         }
 
-        private void dialogOk_Clicked(object sender, EventArgs e1) {
+        private void dialogOk_Clicked(object sender, EventArgs e) {
             if (Dialog != null) {
                 Dialog.OkClicked();
             }
@@ -385,7 +385,7 @@ namespace solbeBex.Client.Presentation.ApplicationContainer {
             }
         }
 
-        private void dialogCancel_Clicked(object sender, EventArgs e1) {
+        private void dialogCancel_Clicked(object sender, EventArgs e) {
             CloseCurrentDialog();
         }
 

@@ -23,7 +23,7 @@ namespace solbeBex.Client.Presentation.BaseControl
             // The shared BindControls registry outlives the page, so its entries are removed on
             // unload to stop bindings pointing at a page that is gone.
             Unloaded += (o, eventArgs) => KillAllBindings();
-            LayoutUpdated += (sender1, args1) =>
+            LayoutUpdated += (sender, args) =>
                              {
                                  // LayoutUpdated fires many times, and the flag makes sure the
                                  // first focus is set only once, after the first layout pass.

@@ -10,10 +10,10 @@ namespace solbeBex.Client.Presentation.jBinding.BaseValidationRules
 	{
 		public event EventHandler<GenericEventArgs2<object, object>> ValidateBy;
 
-		public void InvokeValidateBy(object parameter1, object parameter2)
+		public void InvokeValidateBy(object value, object dataContext)
 		{
 			if (ValidateBy != null)
-				ValidateBy(this, new GenericEventArgs2<object, object>(parameter1, parameter2));
+				ValidateBy(this, new GenericEventArgs2<object, object>(value, dataContext));
 			else
 				throw new NotImplementedException("You have to handle ValidateBy event");
 		}
