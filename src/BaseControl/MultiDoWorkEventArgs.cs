@@ -48,7 +48,6 @@ namespace solbeBex.Client.Presentation.BaseControl {
         /// Первый параметр
         /// </summary>
         public object Argument {
-            // First parameter.
             get { return Params[0]; }
         }
 
@@ -56,7 +55,6 @@ namespace solbeBex.Client.Presentation.BaseControl {
         /// Массив параметров
         /// </summary>
         public object[] Params {
-            // Parameter array.
             get { return (object[])base.Argument; }
         }
 

@@ -1,7 +1,7 @@
 namespace solbeBex.Client.Presentation.jBinding.BaseConverters
 {
 	/// <summary>
-	/// InvalidateBoolean is pinned to 6, so value 5 is unused and the following members are 7 and
+	/// InvertBoolean is pinned to 6, so value 5 is unused and the following members are 7 and
 	/// 8.
 	/// </summary>
 	public enum jConvertMode: short

@@ -19,7 +19,7 @@ namespace solbeBex.Client.Presentation.jBinding.BaseValidationRules
         {
             set
             {
-                ErrorText = "Неверный формат значения:" + value;
+                ErrorText = BaseErrorText + ":" + value;
             }
         }
 

@@ -18,7 +18,7 @@ namespace solbeBex.Utility.Extensions
 		/// Single-level check with no path splitting; obj must not be null.
 		/// </summary>
 		private static bool SimpleHasProperty(this object obj, string property)
-		{  //Приватный метод для verification свойства у объекта.
+		{  //Приватный метод для проверки свойства у объекта.
 
 			PropertyInfo pi = obj.GetType().GetProperty(property);
 			return pi != null;
